@@ -26,6 +26,7 @@ public partial class RMScript : RandomMap {
 
         int nMoveTriggerID = -1;
         int nSpawnTriggerID = -1;
+        int nLoopTriggerID = -1;
         int nSpawnerLocArmyID = -1;
         // A caller may pass an existing army ID so several camps feed one army; -1 means this camp
         // makes its own deploy army.
@@ -70,7 +71,7 @@ public partial class RMScript : RandomMap {
             if (bForceArmy) {
                 // With bForceArmy a looping trigger re-sends the army to the target every 19 s, so
                 // units that drift or are freshly spawned keep heading there.
-                CreateTrigger((strCampObjectTypeName + m_CurrentCampIndex) + "_TRIGGER_LOOP", false, false, true);
+                nLoopTriggerID = CreateTrigger((strCampObjectTypeName + m_CurrentCampIndex) + "_TRIGGER_LOOP", false, false, true);
                 TriggerCondition_Timer(19f);
                 TriggerEffect_ArmyMove(playerID, nTargetArmy, strTargetLoc, "true");
             }
@@ -78,7 +79,7 @@ public partial class RMScript : RandomMap {
             // The move trigger is created inactive and only fired by the spawn trigger, so each
             // wave is ordered out right after it deploys.
             nMoveTriggerID = CreateTrigger((strCampObjectTypeName + m_CurrentCampIndex) + "_TRIGGER_MOVE", false, false);
-            TriggerEffect_ArmyMove(playerID, nTargetArmy, strTargetLoc, "true");
+            TriggerEffect_ArmyMove(playerID, nTargetArmy, strTargetLoc, "true", nLoopTriggerID);
         }
 
         // The spawn trigger loops; every condition added below must hold on the same tick for a
@@ -90,9 +91,7 @@ public partial class RMScript : RandomMap {
         }
 
         if (MaintainCount > 0) {
-            // Waves deploy while the count is at or below MaintainCount, so with 5 a sixth unit
-            // can still appear; Core_MakeCampAtLoc uses "<" instead.
-            TriggerCondition_PlayerUnitCount(playerID, strDeployUnit, "<=", MaintainCount);
+            TriggerCondition_PlayerUnitCount(playerID, strDeployUnit, "<", MaintainCount);
         }
 
         if (!string.IsNullOrEmpty(strReqQuestVar)) {
@@ -340,7 +339,7 @@ public partial class RMScript : RandomMap {
             ds = new List<UnitDataSet>();
             ds.Add(new UnitDataSet("Eg_Cav_NomadCav_C", 6));
             ds.Add(new UnitDataSet("Eg_Inf_NomadInf_C", 5));
-            ds.Add(new UnitDataSet("Eg_Arch_NomadArc_C", 6));
+            ds.Add(new UnitDataSet("Eg_Arc_NomadArc_C", 6));
             list.Add(ds);
         }
 
