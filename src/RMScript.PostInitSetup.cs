@@ -106,7 +106,7 @@ public partial class RMScript : RandomMap
     {
         int PLAYER1 = 1;
         int PLAYER2 = 2;
-        int PLAYER3 = 5;
+        int PLAYER_COOP = 5;
         int PLAYER_SPYGLASS = 3;
         int PLAYER_PATROL = 7;
 
@@ -117,12 +117,12 @@ public partial class RMScript : RandomMap
         int aiVillagerCount = 2;
 
         int secondaryTimer = 600;
-        float h2 = 130.0f; // distance between waves
-        float h3 = 120.0f; // wave prep time
+        float timeBetweenWaves = 130.0f;
+        float wavePrepTime = 120.0f;
         float initialPausePlayer = 180.0f;
         float initialPauseAI = 90.0f;
 
-        string populationStr = "208,0,152";
+        string aiSpawnLocStr = "208,0,152";
 
         Vector<int> COOPPos1 = new Vector<int>() { X = 110, Z = 192 };
         Vector<int> humanTownCenter1 = new Vector<int>() { X = 83, Z = 191 };
@@ -156,14 +156,14 @@ public partial class RMScript : RandomMap
             // All three human-side and AI players are set to the same age.
             TriggerEffect_PlayerSetAge(PLAYER1, (int)AgeType.Archaic);
             TriggerEffect_PlayerSetAge(PLAYER2, (int)AgeType.Archaic);
-            if (IsPlayerHuman(PLAYER3))
+            if (IsPlayerHuman(PLAYER_COOP))
             {
-                TriggerEffect_PlayerSetAge(PLAYER3, (int)AgeType.Archaic);
+                TriggerEffect_PlayerSetAge(PLAYER_COOP, (int)AgeType.Archaic);
             }
         }
 
         // Text box tip for COOP player
-        if (IsPlayerHuman(PLAYER3))
+        if (IsPlayerHuman(PLAYER_COOP))
         {
             RandomMap.SwitchToTrigger(RandomMap.CreateTrigger("PRO_TIP"));
             RandomMap.SetTriggerRunImmediately(true);
@@ -179,7 +179,7 @@ public partial class RMScript : RandomMap
             UtilsCH_ForbidAllUnits(PLAYER1);
             // Both human slots are forbidden everything first, and only the listed units are
             // re-enabled below.
-            UtilsCH_ForbidAllUnits(PLAYER3);
+            UtilsCH_ForbidAllUnits(PLAYER_COOP);
 
             RandomMap.SwitchToTrigger(RandomMap.CreateTrigger("Enable Alliance units"));
             RandomMap.SetTriggerRunImmediately(true);
@@ -192,10 +192,10 @@ public partial class RMScript : RandomMap
 
             TriggerEffect_UnforbidAndEnableUnit(PLAYER2, aiAlliance + "spc_priest");
             TriggerEffect_UnforbidAndEnableUnit(PLAYER2, aiAlliance + "civ_villager");
-            if (IsPlayerHuman(PLAYER3))
+            if (IsPlayerHuman(PLAYER_COOP))
             {
-                TriggerEffect_UnforbidAndEnableUnit(PLAYER3, COOPAlliance + "spc_priest");
-                TriggerEffect_UnforbidAndEnableUnit(PLAYER3, COOPAlliance + "civ_villager");
+                TriggerEffect_UnforbidAndEnableUnit(PLAYER_COOP, COOPAlliance + "spc_priest");
+                TriggerEffect_UnforbidAndEnableUnit(PLAYER_COOP, COOPAlliance + "civ_villager");
             }
         }
 
@@ -256,8 +256,8 @@ public partial class RMScript : RandomMap
             TriggerEffect_ModifyProtounit(PLAYER_SPYGLASS, villageAlliance + "civ_villager", ModifyProtoUnitFields.Hitpoints, 300.0f);
             TriggerEffect_ModifyProtounit(PLAYER_SPYGLASS, villageAlliance + "civ_villager", ModifyProtoUnitFields.HandAttackCrush, -4.0f);
             // Extra population capacity for the co-op spawn point, separate from player 1's 130.
-            TriggerEffect_ModifyProtounit(PLAYER3, "Qst_SpawnPoint2", ModifyProtoUnitFields.PopCapAddition, 32.0f);
-            TriggerEffect_ModifyProtounit(PLAYER3, "gr_cav_hetairoi_e", ModifyProtoUnitFields.Speed, 1.0f);
+            TriggerEffect_ModifyProtounit(PLAYER_COOP, "Qst_SpawnPoint2", ModifyProtoUnitFields.PopCapAddition, 32.0f);
+            TriggerEffect_ModifyProtounit(PLAYER_COOP, "gr_cav_hetairoi_e", ModifyProtoUnitFields.Speed, 1.0f);
 
             {
                 string aiCavalry = UtilsCH_GetCivUnitBuiltBy_CAV01(PLAYER2, 2, 2);
@@ -285,24 +285,24 @@ public partial class RMScript : RandomMap
         o4.AddItem(UtilsCH_GetScout(PLAYER1), 1, 4.0f);
         // The hero goes to player 1 only when no co-op human is present. Otherwise the co-op
         // player gets it.
-        if (!IsPlayerHuman(PLAYER3))
+        if (!IsPlayerHuman(PLAYER_COOP))
         {
             o4.AddItem(humanAlliance + "hero01", 1, 4.0f);
         }
         o4.PlaceAtLoc(PLAYER1, RandomMap.XMetersToFraction(humanArmy1.X - 7), RandomMap.ZMetersToFraction(humanArmy1.Z - 7), 1);
 
-        // Player 3 - COOP support units (Alliance X)
-        if (IsPlayerHuman(PLAYER3))
+        // Co-op player - support units (Alliance X)
+        if (IsPlayerHuman(PLAYER_COOP))
         {
             ObjectDef oCOOP = new ObjectDef("Hero coop");
             string humanHero1 = COOPAlliance + "hero01";
             oCOOP.AddItem(humanHero1, 1, 0.0f);
-            oCOOP.PlaceAtLoc(PLAYER3, RandomMap.XMetersToFraction(humanEnemyLocationSpyglass.X - 9), RandomMap.ZMetersToFraction(humanEnemyLocationSpyglass.Z - 9), 1);
+            oCOOP.PlaceAtLoc(PLAYER_COOP, RandomMap.XMetersToFraction(humanEnemyLocationSpyglass.X - 9), RandomMap.ZMetersToFraction(humanEnemyLocationSpyglass.Z - 9), 1);
 
             // Create a recruitment point set for the COOP hero with all of his available units.
             UtilsCT_CreateRecruitBuildingAndTriggers(
                 "COOP_Barracks",
-                PLAYER3,
+                PLAYER_COOP,
                 8,
                 humanHero1,
                 RandomMap.XMetersToFraction(humanEnemyLocationSpyglass.X + 5),
@@ -313,7 +313,7 @@ public partial class RMScript : RandomMap
                 8);
             UtilsCT_CreateRecruitBuildingAndTriggers(
                 "COOP_Ranged",
-                PLAYER3,
+                PLAYER_COOP,
                 8,
                 humanHero1,
                 RandomMap.XMetersToFraction(humanEnemyLocationSpyglass.X + 5),
@@ -324,7 +324,7 @@ public partial class RMScript : RandomMap
                 8);
             UtilsCT_CreateRecruitBuildingAndTriggers(
                 "COOP_Cavalry",
-                PLAYER3,
+                PLAYER_COOP,
                 8,
                 humanHero1,
                 RandomMap.XMetersToFraction(humanEnemyLocationSpyglass.X - 15),
@@ -338,7 +338,7 @@ public partial class RMScript : RandomMap
 
             // Create the COOP Village area.
             var qaCoopVillage = UtilsCA_MakeCampAtLoc(
-                PLAYER3,
+                PLAYER_COOP,
                 "",
                 humanHero1,
                 0.0f,
@@ -352,7 +352,7 @@ public partial class RMScript : RandomMap
             
             // Final trigger to flare the starting area.
             RandomMap.SwitchToTrigger(qaCoopVillage);
-            TriggerEffect_FlareMinimap(PLAYER3, 3.0f, coopCampTrigStr, "true");
+            TriggerEffect_FlareMinimap(PLAYER_COOP, 3.0f, coopCampTrigStr, "true");
         }
 
         // Player 2 - AI support units
@@ -376,7 +376,7 @@ public partial class RMScript : RandomMap
 
         // AI Wave Attack
         List <List<UnitDataSet>> aiWaveAttacks = SetUpWaveAttacks(PLAYER2);
-        List<string> waveColors = new List<string>();
+        List<string> waveSpawnLocStrings = new List<string>();
         List<string> waveLocStrings = new List<string>();
         waveLocStrings.Add("172,0,80"); // Left
         waveLocStrings.Add("209,0,76"); // Left
@@ -389,14 +389,14 @@ public partial class RMScript : RandomMap
         waveLocStrings.Add("73,0,258"); // Right
         // The last wave location is the co-op start position.
         waveLocStrings.Add(COOPStartPosTrigStr); // COOP
-        // A single population/colour entry is shared by every wave.
-        waveColors.Add(populationStr);
+        // A single spawn location is shared by every wave.
+        waveSpawnLocStrings.Add(aiSpawnLocStr);
 
         for(int i = 0; i < aiWaveAttacks.Count; i++)
         {
-            // Waves are spaced h2 seconds apart after an initial h3 seconds, so wave 0 is timed at
-            // 120s, wave 1 at 250s and wave 2 at 380s.
-            float waveInitialDelay = h3 + (h2 * i);
+            // Waves are spaced timeBetweenWaves seconds apart after an initial wavePrepTime seconds,
+            // so wave 0 is timed at 120s, wave 1 at 250s and wave 2 at 380s.
+            float waveInitialDelay = wavePrepTime + (timeBetweenWaves * i);
             int locationStrIndex = -1;
                 
             string varToCheck = String.Format("SendWaveAttack{0}", i);
@@ -408,7 +408,7 @@ public partial class RMScript : RandomMap
             }
             // A wave spawns only when its quest var equals 1. The trigger created below is the
             // only thing here that sets it.
-            RandomMap.SwitchToTrigger(UtilsWA_SpawnWave(0.0f, oddWaveScaleForTwoHumans, aiWaveAttacks[i], 1, 0.0f, waveColors, waveLocStrings));
+            RandomMap.SwitchToTrigger(UtilsWA_SpawnWave(0.0f, oddWaveScaleForTwoHumans, aiWaveAttacks[i], 1, 0.0f, waveSpawnLocStrings, waveLocStrings));
             TriggerCondition_QuestVarCheck(varToCheck, "==", 1);
 
             // This is an OR trigger with "Always" removed, so the timer alone fires it. Setting
@@ -556,10 +556,10 @@ public partial class RMScript : RandomMap
         aiReactionPoints.Add(new Vector<int>(){X=165, Z=100});
         aiReactionPoints.Add(new Vector<int>(){X=176, Z=62});
         aiReactionPoints.Add(new Vector<int>(){X=165, Z=100});
-        if (IsPlayerHuman(PLAYER3))
+        if (IsPlayerHuman(PLAYER_COOP))
         {
             // For each set of patrols, create a new set which starts halfway through the original path.
-            List<List<Vector<int>>> mirroredAiPartiolPaths = new List<List<Vector<int>>>();
+            List<List<Vector<int>>> mirroredAiPatrolPaths = new List<List<Vector<int>>>();
             for (int i = 0; i < aiPatrolPaths.Count; i++)
             {
                 List<Vector<int>> mirroredAiArea = new List<Vector<int>>();
@@ -572,9 +572,9 @@ public partial class RMScript : RandomMap
                     // Get mirrored coordinate by starting halfway through the list and wrapping around in order.
                     mirroredAiArea.Add(aiPatrolPaths[i][(startIndex + j) % aiPatrolPaths[i].Count]);
                 }
-                mirroredAiPartiolPaths.Add(mirroredAiArea);
+                mirroredAiPatrolPaths.Add(mirroredAiArea);
             }
-            aiPatrolPaths.AddRange(mirroredAiPartiolPaths);
+            aiPatrolPaths.AddRange(mirroredAiPatrolPaths);
         }
 
         // Create all of the ai patrols.
@@ -691,7 +691,7 @@ public partial class RMScript : RandomMap
             RandomMap.SetTriggerOr(true);
             RandomMap.RemoveTriggerCondition("Always");
             TriggerCondition_Timer(540.0f);
-            TriggerCondition_PlayerUnitCountCoop(PLAYER1, PLAYER3, "LogicalTypeLandMilitary", ">=", IsPlayerHuman(PLAYER3) ? 20 : 10);
+            TriggerCondition_PlayerUnitCountCoop(PLAYER1, PLAYER_COOP, "LogicalTypeLandMilitary", ">=", IsPlayerHuman(PLAYER_COOP) ? 20 : 10);
             TriggerEffect_QuestVarSet("IncreasePatrol1", 0);
             // The patrol size rises from 1 to 2, matching the camp cap that uses
             // aiPatrolStartingSize+1.
@@ -703,7 +703,7 @@ public partial class RMScript : RandomMap
             // The second increase fires at 780s or at 36/18 land military, and raises the patrol
             // size to 3.
             TriggerCondition_Timer(780.0f);
-            TriggerCondition_PlayerUnitCountCoop(PLAYER1, PLAYER3, "LogicalTypeLandMilitary", ">=", IsPlayerHuman(PLAYER3) ? 36 : 18);
+            TriggerCondition_PlayerUnitCountCoop(PLAYER1, PLAYER_COOP, "LogicalTypeLandMilitary", ">=", IsPlayerHuman(PLAYER_COOP) ? 36 : 18);
             TriggerEffect_QuestVarSet("IncreasePatrol2", 0);
             TriggerEffect_AIFunc(PLAYER_PATROL, "setMaxPatrolSize", aiPatrolStartingSize + 2);
         }
@@ -745,9 +745,9 @@ public partial class RMScript : RandomMap
             TriggerEffect_AIFunc(PLAYER2, "addTowerXCoord", towerBuildingPlots[i].X);
             TriggerEffect_AIFunc(PLAYER2, "addTowerZCoord", towerBuildingPlots[i].Z);
 
-            // Two villagers for each plot deploy at populationStr, not at the build site, and then
+            // Two villagers for each plot deploy at aiSpawnLocStr, not at the build site, and then
             // walk to it.
-            TriggerEffect_ArmyDeploy(PLAYER2, newArmyID, aiAlliance + "civ_villager", populationStr, 2, "true"); // 2 Units for each individual army
+            TriggerEffect_ArmyDeploy(PLAYER2, newArmyID, aiAlliance + "civ_villager", aiSpawnLocStr, 2, "true"); // 2 Units for each individual army
 
             string siteLocationStr = RandomMap.GetTriggerLocationString(towerBuildingPlots[i].X, towerBuildingPlots[i].Z);
             TriggerEffect_ArmyBuildBuilding(PLAYER2, newArmyID, aiAlliance + "bldg_guardtower", siteLocationStr);
