@@ -245,7 +245,7 @@ public partial class RMScript : RandomMap
 
             {
                 // Upgrade the guard towers to have much higher stats.
-                string guardTowerForCiv = Core_GetCivPrefix(GetPlayerCiv(2)) + "bldg_guardtower";
+                string guardTowerForCiv = Core_GetCivPrefix(GetPlayerCiv(PLAYER2)) + "bldg_guardtower";
                 TriggerEffect_ModifyProtounit(PLAYER2, guardTowerForCiv, ModifyProtoUnitFields.Hitpoints, 10000.0f);
                 TriggerEffect_ModifyProtounit(PLAYER2, guardTowerForCiv, ModifyProtoUnitFields.RangedAttackPierce, 50.0f);
                 // Upgrade tower vs. building bonus only (don't upgrade vs ships or units)

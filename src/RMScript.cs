@@ -42,13 +42,11 @@ public partial class RMScript : RandomMap {
         spawner.AddToClass(cSpawnerClass);
 
         if (nEdgeDist > 0f) {
-            Constraint c2 = new EdgeDistanceConstraint(strCampObjectTypeName + m_CurrentCampIndex + "_EDGE", spawnArea, nEdgeDist);
-            spawner.AddConstraint(c2);
+            spawner.AddConstraint(new EdgeDistanceConstraint(strCampObjectTypeName + m_CurrentCampIndex + "_EDGE", spawnArea, nEdgeDist));
         }
 
         if (nClassDist > 0f) {
-            Constraint c = new ClassDistanceConstraint(strCampObjectTypeName + m_CurrentCampIndex + "_CLASS", cSpawnerClass, nClassDist);
-            spawner.AddConstraint(c);
+            spawner.AddConstraint(new ClassDistanceConstraint(strCampObjectTypeName + m_CurrentCampIndex + "_CLASS", cSpawnerClass, nClassDist));
         }
 
         // The factory position is read back after placement because constraints may move it;
@@ -102,7 +100,7 @@ public partial class RMScript : RandomMap {
 
         // No wave is deployed once the player's population reaches 180, which caps the waves a
         // long game can pile up.
-        TriggerCondition_PlayerPopulation(playerID, "<", 180);
+        TriggerCondition_PlayerPopulation(playerID, "<", m_MaxPopAllowed);
         // Setting ATTACK_COMPLETE to any value other than 0 stops every camp built here from
         // spawning again.
         TriggerCondition_QuestVarCheck("ATTACK_COMPLETE", "==", 0);
@@ -213,7 +211,7 @@ public partial class RMScript : RandomMap {
             TriggerCondition_QuestVarCheck(strReqQuestVar, "==", 0);
         }
 
-        TriggerCondition_PlayerPopulation(playerID, "<", 180);
+        TriggerCondition_PlayerPopulation(playerID, "<", m_MaxPopAllowed);
         TriggerCondition_QuestVarCheck("ATTACK_COMPLETE", "==", 0);
         TriggerEffect_ArmyDeploy(playerID, nTargetArmy, strDeployUnit, strSpawnLoc, 1, strAutoRefill);
 
