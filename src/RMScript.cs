@@ -2,11 +2,11 @@ using System.Collections.Generic;
 
 public partial class RMScript : RandomMap {
 
-    // 0000000    0000000    0000000    000   000   0000000
-    // 000   000  000   000  000   000  000   000  000     
-    // 0000000    000000000  0000000    000   000  0000000 
-    // 000   000  000   000  000   000  000   000       000
-    // 0000000    000   000  0000000     0000000   0000000 
+    //  0000000   0000000   00     00  00000000   
+    // 000       000   000  000   000  000   000  
+    // 000       000000000  000000000  00000000   
+    // 000       000   000  000 0 000  000        
+    //  0000000  000   000  000   000  000        
 
     // an npc waveattack
     int Core_MakeCampInArea(int playerID, string strFactoryUnit, string strDeployUnit, float nStartDelay, float nSpawnInterval, string strTargetLoc, bool bForceArmy, Class cSpawnerClass, Area spawnArea, float nEdgeDist, float nClassDist, string strCampGrouping, float offsetX, float offsetZ, bool bRotate, string strReqQuestVar, int MaintainCount, int nPredefinedArmyID) {
@@ -271,11 +271,11 @@ public partial class RMScript : RandomMap {
         SetStatusText("Done.", 1f);
     }
 
-    // 000   000  000   000  00     00  
-    // 0000  000  000   000  000   000  
-    // 000 0 000  0000000    000000000  
-    // 000  0000  000   000  000 0 000  
-    // 000   000  000   000  000   000  
+    // 000   000   0000000   000   000  00000000  
+    // 000 0 000  000   000  000   000  000       
+    // 000000000  000000000   000 000   0000000   
+    // 000   000  000   000     000     000       
+    // 00     00  000   000      0      00000000  
 
     List<List<UnitDataSet>> SetUpWaveAttacks(int playerID) {
         List<List<UnitDataSet>> list = new List<List<UnitDataSet>>();
@@ -344,11 +344,11 @@ public partial class RMScript : RandomMap {
         return list;
     }
 
-    //  0000000   0000000   000      000   000  
-    // 000       000   000  000      000   000  
-    // 0000000   000000000  000      000   000  
-    //      000  000   000  000      000   000  
-    // 0000000   000   000  0000000   0000000   
+    //  0000000   00000000  000000000  000   000  00000000   
+    // 000        000          000     000   000  000   000  
+    // 0000000    0000000      000     000   000  00000000   
+    //      000   000          000     000   000  000        
+    // 0000000    00000000     000      0000000   000        
 
     // do whatever setup you need to do before initializing terrain, etc
     void PreInitSetup() {
